@@ -1,0 +1,9 @@
+using SYBEVAN.DependencyInjection.Providers;
+
+namespace SYBEVAN.DependencyInjection.Containers
+{
+    public interface IInternalBindCondition : IBindCondition, IBindConditionProperties
+    {
+        IProvider Provider { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SYBEVAN.DependencyInjection
+{
+    /// <summary>
+    /// Called only on instances cached by the container, through Container.LateInitialize.
+    /// </summary>
+    public interface ILateInitialize
+    {
+        void LateInitialize();
+    }
+}
