@@ -91,8 +91,8 @@ namespace SYBEVAN.DependencyInjection.Containers
 
         public IBinder<T> Bind<T>() where T : Contractor
         {
-            _parentBinder = this;
             var binder = new ContainerBinder<T>();
+            binder._parentBinder = (IBinder<T>)this;
             binder.Bind<T>(_container);
             return binder;
         }

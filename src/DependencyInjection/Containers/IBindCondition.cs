@@ -31,4 +31,11 @@ namespace SYBEVAN.DependencyInjection.Containers
         /// <returns></returns>
         IBindCondition BindBase<TBase, TProvider>() where TProvider : TBase;
     }
+
+    /// <summary>
+    /// The condition of a binding whose instances are of type T.
+    /// </summary>
+    public interface IBindCondition<T> : IBindCondition
+    {
+    }
 }

@@ -7,7 +7,7 @@ namespace SYBEVAN.DependencyInjection.Containers
     /// Contractor is the contract every registration is keyed by. The T of each method chooses what
     /// gets built, and it must derive from Contractor except in AsTransient.
     /// </summary>
-    public interface IBinder<Contractor>
+    public interface IBinder<in Contractor>
     {
         /// <summary>
         /// Binds an instance to the container as a single instance. Best used to reference an instance that can be created not by the DI.

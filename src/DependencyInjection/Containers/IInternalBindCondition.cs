@@ -6,4 +6,8 @@ namespace SYBEVAN.DependencyInjection.Containers
     {
         IProvider Provider { get; }
     }
+
+    public interface IInternalBindCondition<T> : IInternalBindCondition, IBindCondition<T>
+    {
+    }
 }

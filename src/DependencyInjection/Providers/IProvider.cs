@@ -14,6 +14,13 @@ namespace SYBEVAN.DependencyInjection.Providers
         object Create();
     }
 
+    /// <summary>
+    /// A provider of instances of type T.
+    /// </summary>
+    public interface IProvider<T> : IProvider
+    {
+    }
+
     public enum ProviderType
     {
         AsSingle,

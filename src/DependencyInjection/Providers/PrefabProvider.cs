@@ -1,0 +1,48 @@
+using System;
+using Object = UnityEngine.Object;
+
+namespace SYBEVAN.DependencyInjection.Providers
+{
+    /// <summary>
+    /// Each request instantiates a new clone of the prefab. A behaviour is never built through its
+    /// constructor, so the provider always holds the instance it creates.
+    /// </summary>
+    public sealed class PrefabProvider<T> : IProvider<T> where T : SYBEVANBehaviour
+    {
+        private T _prefab;
+        private bool _dontDestroyOnLoad;
+
+        public PrefabProvider(T prefab, bool dontDestroyOnLoad)
+        {
+            _prefab = prefab;
+            _dontDestroyOnLoad = dontDestroyOnLoad;
+        }
+
+        public Type Contract
+        {
+            get { return typeof(T); }
+        }
+
+        public ProviderType Type
+        {
+            get { return ProviderType.Transient; }
+        }
+
+        public bool HasInstance
+        {
+            get { return true; }
+        }
+
+        public object Create()
+        {
+            T instance = Object.Instantiate(_prefab);
+
+            if (_dontDestroyOnLoad)
+            {
+                Object.DontDestroyOnLoad(instance);
+            }
+
+            return instance;
+        }
+    }
+}
