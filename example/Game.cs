@@ -47,8 +47,14 @@ namespace Example
     /// </summary>
     public sealed class Hud : MonoBehaviour, IInitialize
     {
+        private IScore _score;
+
         [Inject]
-        public IScore Score { get; set; }
+        public IScore Score
+        {
+            get { return _score; }
+            set { _score = value; }
+        }
 
         public void Initialize()
         {
@@ -135,11 +141,22 @@ namespace Example
     /// </summary>
     public sealed class Player : MonoBehaviour, IInitialize
     {
-        [Inject]
-        public IScore Score { get; set; }
+        private IScore _score;
+        private Level _level;
 
         [Inject]
-        public Level Level { get; set; }
+        public IScore Score
+        {
+            get { return _score; }
+            set { _score = value; }
+        }
+
+        [Inject]
+        public Level Level
+        {
+            get { return _level; }
+            set { _level = value; }
+        }
 
         public void Initialize()
         {
@@ -175,11 +192,22 @@ namespace Example
     /// </summary>
     public sealed class Watch : MonoBehaviour, IDelayedInitialize
     {
+        private Clock _clock;
+        private Level _level;
+
         [Inject]
-        public Clock Clock { get; set; }
+        public Clock Clock
+        {
+            get { return _clock; }
+            set { _clock = value; }
+        }
 
         [DelayInject]
-        public Level Level { get; set; }
+        public Level Level
+        {
+            get { return _level; }
+            set { _level = value; }
+        }
 
         public void DelayedInitialize()
         {

@@ -13,6 +13,9 @@ namespace SYBEVAN.Tickers
         private List<IBaseTicker> _tickers;
         private GameObject _gameObject;
 
+        /// <summary>
+        /// Creates the GameObject, kept across scene loads, through which this ticker is ticked.
+        /// </summary>
         public Ticker()
         {
             _tickers = new List<IBaseTicker>();

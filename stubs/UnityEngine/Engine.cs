@@ -65,7 +65,10 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour behaviour in Host.Running())
             {
-                Host.Send(behaviour, "OnApplicationQuit");
+                if (!behaviour.Destroyed)
+                {
+                    Host.Send(behaviour, "OnApplicationQuit");
+                }
             }
 
             foreach (GameObject gameObject in Host.Live.ToArray())

@@ -10,10 +10,16 @@ namespace UnityEngine
     /// </summary>
     public class Component : Object
     {
+        private GameObject _gameObject;
+
         /// <summary>
         /// The GameObject this component is attached to.
         /// </summary>
-        public GameObject gameObject { get; internal set; }
+        public GameObject gameObject
+        {
+            get { return _gameObject; }
+            internal set { _gameObject = value; }
+        }
     }
 
     /// <summary>
@@ -21,10 +27,16 @@ namespace UnityEngine
     /// </summary>
     public class Behaviour : Component
     {
+        private bool _enabled = true;
+
         /// <summary>
         /// A disabled behaviour gets no Start or update messages.
         /// </summary>
-        public bool enabled { get; set; } = true;
+        public bool enabled
+        {
+            get { return _enabled; }
+            set { _enabled = value; }
+        }
 
         /// <summary>
         /// Enabled, on an active GameObject.

@@ -8,10 +8,20 @@ namespace UnityEngine.SceneManagement
     /// </summary>
     public struct Scene
     {
+        private string _name;
+
+        internal Scene(string name)
+        {
+            _name = name;
+        }
+
         /// <summary>
         /// The scene's name.
         /// </summary>
-        public string name { get; internal set; }
+        public string name
+        {
+            get { return _name; }
+        }
     }
 
     /// <summary>
@@ -41,7 +51,7 @@ namespace UnityEngine.SceneManagement
             }
 
             Scene previous = _active;
-            _active = new Scene { name = sceneName };
+            _active = new Scene(sceneName);
             activeSceneChanged?.Invoke(previous, _active);
         }
     }

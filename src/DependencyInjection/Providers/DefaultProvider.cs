@@ -23,6 +23,9 @@ namespace SYBEVAN.DependencyInjection.Providers
             get { return false; }
         }
 
+        /// <summary>
+        /// Makes a new T through its parameterless constructor.
+        /// </summary>
         public object Create()
         {
             return Activator.CreateInstance(typeof(T), true);

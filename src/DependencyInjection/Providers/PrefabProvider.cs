@@ -12,6 +12,9 @@ namespace SYBEVAN.DependencyInjection.Providers
         private T _prefab;
         private bool _dontDestroyOnLoad;
 
+        /// <summary>
+        /// Clones the prefab, and keeps each clone across scene loads when dontDestroyOnLoad is set.
+        /// </summary>
         public PrefabProvider(T prefab, bool dontDestroyOnLoad)
         {
             _prefab = prefab;
@@ -33,6 +36,9 @@ namespace SYBEVAN.DependencyInjection.Providers
             get { return true; }
         }
 
+        /// <summary>
+        /// Instantiates a new clone of the prefab.
+        /// </summary>
         public object Create()
         {
             T instance = Object.Instantiate(_prefab);

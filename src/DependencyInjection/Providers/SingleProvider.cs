@@ -9,6 +9,9 @@ namespace SYBEVAN.DependencyInjection.Providers
     {
         private T _instance;
 
+        /// <summary>
+        /// Provides the instance given here.
+        /// </summary>
         public SingleProvider(T instance)
         {
             _instance = instance;
@@ -29,6 +32,9 @@ namespace SYBEVAN.DependencyInjection.Providers
             get { return true; }
         }
 
+        /// <summary>
+        /// Returns the instance given to the constructor.
+        /// </summary>
         public object Create()
         {
             return _instance;

@@ -7,8 +7,14 @@ namespace SYBEVAN.DependencyInjection.Signals
     /// </summary>
     public sealed class ProjectInstalledSignal : ISignal
     {
+        /// <summary>
+        /// Raised by Fire.
+        /// </summary>
         public event Action Event;
 
+        /// <summary>
+        /// Calls every handler of Event.
+        /// </summary>
         public void Fire()
         {
             Event?.Invoke();
