@@ -20,6 +20,7 @@ namespace Example
             // The ProjectContext prefab, kept under Resources as the editor would.
             GameObject projectPrefab = new GameObject("ProjectContext");
             projectPrefab.SetActive(false);
+            GameObject.DontDestroyOnLoad(projectPrefab);
             ProjectContext project = projectPrefab.AddComponent<ProjectContext>();
             Host.SetField(project, "_installers", new List<MonoInstaller> { projectPrefab.AddComponent<ProjectInstaller>() });
             Host.SetField(project, "_components", new List<MonoBehaviour> { projectPrefab.AddComponent<Hud>() });
@@ -57,6 +58,7 @@ namespace Example
 
             GameObject coinPrefab = new GameObject("Coin");
             coinPrefab.SetActive(false);
+            GameObject.DontDestroyOnLoad(coinPrefab);
             MonoDepot<Coin, CoinFactory> depot = scene.Container.Build<MonoDepot<Coin, CoinFactory>>();
             int hash = MonoDepotHelper.GenerateHash(1, 0);
             depot.AddFactory(hash, coinPrefab.AddComponent<Coin>());

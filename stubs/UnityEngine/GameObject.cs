@@ -15,7 +15,6 @@ namespace UnityEngine
         private bool _active = true;
 
         internal bool KeepOnLoad;
-        internal bool Destroyed;
 
         /// <summary>
         /// Creates an active, empty GameObject that lives until it is destroyed.
@@ -93,7 +92,8 @@ namespace UnityEngine
         /// <summary>
         /// A new instance of each component with its serialized fields copied; a reference to one of
         /// this GameObject's components, alone or in a List, points at its clone. The stand-in
-        /// activates the clone, because its host builds prefabs as inactive GameObjects.
+        /// activates the clone, because its host builds prefabs as inactive GameObjects, which it
+        /// keeps with DontDestroyOnLoad: a prefab is an asset, and no scene load destroys it.
         /// </summary>
         internal Component Clone(Component original)
         {
@@ -155,15 +155,15 @@ namespace UnityEngine
         {
             _components.Remove(component);
             MonoBehaviour behaviour = component as MonoBehaviour;
-            if (behaviour != null && !behaviour.Destroyed)
+            if (!component.Destroyed)
             {
-                behaviour.Destroyed = true;
-                if (behaviour.Awoken)
+                component.Destroyed = true;
+                if (behaviour is object && behaviour.Awoken)
                 {
                     Host.Send(behaviour, "OnDestroy");
                 }
 
-                behaviour.StopAllCoroutines();
+                behaviour?.StopAllCoroutines();
             }
         }
     }

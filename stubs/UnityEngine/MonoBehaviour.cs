@@ -56,7 +56,6 @@ namespace UnityEngine
 
         internal bool Awoken;
         internal bool Started;
-        internal bool Destroyed;
 
         /// <summary>
         /// Runs the routine to its first yield at once, then one step a frame until it ends.

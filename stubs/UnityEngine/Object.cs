@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Object, with only the members Program calls.
+// Only == and != follow the engine's equality; Equals stays by reference.
+#pragma warning disable CS0660, CS0661
 namespace UnityEngine
 {
     /// <summary>
@@ -8,6 +10,8 @@ namespace UnityEngine
     {
         private string _name;
 
+        internal bool Destroyed;
+
         /// <summary>
         /// The object's name; a component answers with its GameObject's name.
         /// </summary>
@@ -15,8 +19,7 @@ namespace UnityEngine
         {
             get
             {
-                Component component = this as Component;
-                return component != null ? component.gameObject.name : _name;
+                return this is Component component ? component.gameObject.name : _name;
             }
             set { _name = value; }
         }
@@ -35,8 +38,7 @@ namespace UnityEngine
         /// </summary>
         public static void Destroy(Object obj)
         {
-            GameObject gameObject = obj as GameObject;
-            if (gameObject != null)
+            if (obj is GameObject gameObject)
             {
                 gameObject.DestroyAll();
             }
@@ -54,6 +56,25 @@ namespace UnityEngine
         {
             GameObject gameObject = target as GameObject ?? ((Component)target).gameObject;
             gameObject.KeepOnLoad = true;
+        }
+
+        /// <summary>
+        /// As in Unity, a destroyed object (a component is destroyed with its GameObject) equals
+        /// null; two live objects are equal only when they are the same object.
+        /// </summary>
+        public static bool operator ==(Object left, Object right)
+        {
+            bool leftNull = (object)left == null || left.Destroyed;
+            bool rightNull = (object)right == null || right.Destroyed;
+            return leftNull || rightNull ? leftNull && rightNull : ReferenceEquals(left, right);
+        }
+
+        /// <summary>
+        /// The opposite of ==.
+        /// </summary>
+        public static bool operator !=(Object left, Object right)
+        {
+            return !(left == right);
         }
     }
 }

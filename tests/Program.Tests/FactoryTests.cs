@@ -3,6 +3,7 @@ using SYBEVAN.DependencyInjection.Containers;
 using SYBEVAN.DependencyInjection.Factories;
 using SYBEVAN.Logging;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Program.Tests
@@ -15,6 +16,7 @@ namespace Program.Tests
         {
             GameObject prefabObject = new GameObject(name);
             prefabObject.SetActive(false);
+            GameObject.DontDestroyOnLoad(prefabObject);
             return prefabObject.AddComponent<Coin>();
         }
 
@@ -68,6 +70,22 @@ namespace Program.Tests
             factory.Clear();
             Assert.True(first.Destroyed && second.Destroyed);
             Assert.Empty(factory.Objects);
+        }
+
+        [Fact]
+        public void MonoFactoryPassesOverClonesASceneLoadDestroyed()
+        {
+            CoinFactory factory = new CoinFactory(Prefab("Coin"), 2);
+            factory.Initialize();
+            factory.Spawn();
+
+            SceneManager.LoadScene("Next");
+            Assert.Equal(0, factory.GetTotalActive());
+            Coin spawned = factory.Spawn();
+
+            Assert.Equal(3, factory.PoolSize);
+            Assert.DoesNotContain(spawned, factory.Objects.GetRange(0, 2));
+            Assert.True(spawned.Active && spawned.gameObject.activeSelf && !spawned.Destroyed);
         }
 
         [Fact]
