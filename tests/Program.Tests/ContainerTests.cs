@@ -197,11 +197,17 @@ namespace Program.Tests
             container.Bind<Counted>().AsSingle<Counted>().WithArguments(3, "three");
             Container wrong = new Container();
             wrong.Bind<Counted>().AsSingle<Counted>().WithArguments("three", 3);
+            Container transient = new Container();
+            transient.Bind<Counted>().AsTransient<Counted>().WithArguments(3, "three");
 
             Counted counted = container.Build<Counted>();
+            transient.Build<Counted>();
+            Counted again = transient.Build<Counted>();
 
             Assert.Equal(3, counted.Count);
             Assert.Equal("three", counted.Name);
+            Assert.Equal(3, again.Count);
+            Assert.Equal("three", again.Name);
             Assert.Throws<TypeMismatchException>(() => wrong.Build<Counted>());
         }
 
@@ -239,8 +245,15 @@ namespace Program.Tests
             Holder holder = new Holder();
             container.Bind<Holder>().AsSingle(holder);
             container.Bind<Needy>().AsSingle<Needy>();
+            Container later = new Container();
+            later.Bind<Holder>().AsSingle(holder);
+            later.Bind<Needy>().AsSingle(new Needy(null));
+            later.Inject(holder);
+            later.Release<Needy>();
+            later.Bind<Needy>().AsTransient<Needy>();
 
             Assert.Throws<BadPracticeException>(() => container.Inject(holder));
+            Assert.NotNull(later.Build<Needy>());
         }
 
         [Fact]

@@ -67,8 +67,9 @@ namespace SYBEVAN.DependencyInjection.Containers
         /// <returns>reference to the current bind condition</returns>
         public IBindCondition WithArguments(params object[] args)
         {
-            // Replaces any earlier arguments. GetArgument consumes them in order.
+            // Replaces any earlier arguments. GetArgument consumes them in order from the first.
             _parameters = args;
+            _lastParameterUsed = 0;
             return this;
         }
 
@@ -82,9 +83,13 @@ namespace SYBEVAN.DependencyInjection.Containers
 
             if (_parameters != null && _parameters.Length > 0)
             {
-                // The cursor only moves forward and is never reset. With WithArguments(3, "a"),
-                // GetArgument(typeof(int)) gives 3 and GetArgument(typeof(string)) gives "a". Any
-                // further call returns null.
+                // The cursor cycles: after the last argument it starts again at the first, so each
+                // construction of WithArguments(3, "a") gets 3 for the int and "a" for the string.
+                if (_lastParameterUsed >= _parameters.Length)
+                {
+                    _lastParameterUsed = 0;
+                }
+
                 if (_lastParameterUsed < _parameters.Length)
                 {
                     argument = _parameters[_lastParameterUsed++];

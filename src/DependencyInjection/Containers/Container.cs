@@ -105,7 +105,7 @@ namespace SYBEVAN.DependencyInjection.Containers
 
             // Only the tickers this container added are removed. The static ticker stays alive for
             // other containers until DisposeTickers is called.
-            if (_tickersCreated.Count > 0 && _ticker != null)
+            if (_tickersCreated != null && _tickersCreated.Count > 0 && _ticker != null)
             {
                 for (int i = 0; i < _tickersCreated.Count; i++)
                 {
@@ -561,8 +561,8 @@ namespace SYBEVAN.DependencyInjection.Containers
 
                 if (injectProperties != null && injectProperties.Length > 0)
                 {
-                    // Remembered so that InjectConstructor can reject a constructor argument that
-                    // resolves to this same instance.
+                    // Remembered while its properties are set, so that InjectConstructor can reject
+                    // a constructor argument that resolves to this same instance.
                     _injectedInstance = instance;
                     for (int i = 0; i < injectProperties.Length; i++)
                     {
@@ -571,6 +571,8 @@ namespace SYBEVAN.DependencyInjection.Containers
                         wasInjected |= InjectProperty(instance, injectProperties[i] as PropertyInfo,
                             contractType, injectAttributeType);
                     }
+
+                    _injectedInstance = null;
                 }
             }
 
@@ -733,8 +735,8 @@ namespace SYBEVAN.DependencyInjection.Containers
                         // Don't find a way around it? Use DelayInject.
                         if (_injectedInstance != null && _injectedInstance == instanceDependency)
                         {
-                            // _injectedInstance is only set by the Inject and DelayInject property
-                            // passes, so this compares against the last instance they handled.
+                            // _injectedInstance is only set while the Inject and DelayInject property
+                            // passes run, so this compares against the instance they are filling.
                             throw new BadPracticeException(
                                 $"You are attempting a circular dependency! Rethink your code design. Constructor Parameter: {parameter.ParameterType}");
                         }
@@ -749,6 +751,7 @@ namespace SYBEVAN.DependencyInjection.Containers
                             // All tickers created need to be cached for ticking behavior later in the chain.
                             if (instanceDependency is IBaseTicker baseTicker)
                             {
+                                _tickersCreated.Add(baseTicker);
                                 _ticker.Add(baseTicker);
                             }
                         }
@@ -825,7 +828,7 @@ namespace SYBEVAN.DependencyInjection.Containers
 
         /// <summary>
         /// The contract for each non-lazy provider is found by scanning _providers for the same
-        /// reference. Types that are already cached are skipped.
+        /// reference. Types that are already cached or were released are skipped.
         /// </summary>
         public void CreateNoNLazyObjects()
         {
@@ -847,7 +850,7 @@ namespace SYBEVAN.DependencyInjection.Containers
                         }
                     }
 
-                    if (provider != null && !_instances.TryGetValue(contract, out object instance))
+                    if (provider != null && contract != null && !_instances.TryGetValue(contract, out object instance))
                     {
                         instance = CreateInstance(provider, contract);
 
