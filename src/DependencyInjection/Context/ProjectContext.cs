@@ -11,8 +11,8 @@ namespace SYBEVAN.DependencyInjection.Context
     {
         private static readonly string ProjectContextPath = "Context/ProjectContext";
 
-        private static IContainer _projectContext = null;
-        private static IContainer _sceneContext = null;
+        private static IContainer _projectContainer = null;
+        private static IContainer _sceneContainer = null;
         private static ProjectContext _instance = null;
         private static ProjectInstalledSignal _readySignal = null;
 
@@ -21,12 +21,12 @@ namespace SYBEVAN.DependencyInjection.Context
             get
             {
                 // The first access builds the singleton. The signal and container exist before the
-                // prefab is instantiated because installers bind into _projectContext during
+                // prefab is instantiated because installers bind into _projectContainer during
                 // InstallInject.
                 if (_instance == null)
                 {
                     _readySignal = new ProjectInstalledSignal();
-                    _projectContext = new Container(null);
+                    _projectContainer = new Container(null);
 
                     // Requires a ProjectContext prefab at Context/ProjectContext under a Resources
                     // folder.
@@ -46,7 +46,7 @@ namespace SYBEVAN.DependencyInjection.Context
                     GameObject.DontDestroyOnLoad(_instance);
                 }
 
-                return _projectContext;
+                return _projectContainer;
             }
         }
 
@@ -63,10 +63,10 @@ namespace SYBEVAN.DependencyInjection.Context
 
         public static IContainer SceneContainer
         {
-            get { return _sceneContext; }
+            get { return _sceneContainer; }
             set
             {
-                _sceneContext = value;
+                _sceneContainer = value;
             }
         }
         
@@ -76,11 +76,11 @@ namespace SYBEVAN.DependencyInjection.Context
 
             _logger.Log("Project Context Cleanup");
             
-            if (_projectContext != null)
+            if (_projectContainer != null)
             {
                 // Tickers are disposed before the container itself.
-                _projectContext.DisposeTickers();
-                _projectContext.Dispose();
+                _projectContainer.DisposeTickers();
+                _projectContainer.Dispose();
             }
 
             _readySignal = null;
@@ -88,7 +88,7 @@ namespace SYBEVAN.DependencyInjection.Context
             // Static state is reset so that the next ProjectContainer access builds a new
             // instance.
             _instance = null;
-            _projectContext = null;
+            _projectContainer = null;
 
             GC.Collect(GC.MaxGeneration, GCCollectionMode.Forced);
             GC.WaitForPendingFinalizers();
@@ -104,7 +104,7 @@ namespace SYBEVAN.DependencyInjection.Context
 
                     if(installer != null)
                     {
-                        installer.InstallBindings(_projectContext);
+                        installer.InstallBindings(_projectContainer);
                     }
                 }
             }
@@ -112,25 +112,25 @@ namespace SYBEVAN.DependencyInjection.Context
 
         protected override void Inject()
         {
-            if (_projectContext != null)
+            if (_projectContainer != null)
             {
                 // The project context itself is not injected here, unlike the scene and object
                 // contexts.
-                _projectContext.CreateNoNLazyObjects();
+                _projectContainer.CreateNoNLazyObjects();
             }
 
             if (_components != null && _components.Count > 0)
             {
-                if(_projectContext != null)
+                if(_projectContainer != null)
                 {
                     for (int index = 0; index < _components.Count; index++)
                     {
                         Component unityComponent = _components[index];
                         
-                        _projectContext.Inject(unityComponent);
+                        _projectContainer.Inject(unityComponent);
                     }
 
-                    _projectContext.LateInitialize();
+                    _projectContainer.LateInitialize();
                 }
             }
         }
@@ -139,13 +139,13 @@ namespace SYBEVAN.DependencyInjection.Context
         {
             if (_components != null && _components.Count > 0)
             {
-                if (_projectContext != null)
+                if (_projectContainer != null)
                 {
                     for (int index = 0; index < _components.Count; index++)
                     {
                         Component unityComponent = _components[index];
 
-                        _projectContext.DelayInject(unityComponent);
+                        _projectContainer.DelayInject(unityComponent);
                     }
                 }
             }
