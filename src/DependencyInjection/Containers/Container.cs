@@ -42,7 +42,7 @@ namespace SYBEVAN.DependencyInjection.Containers
         /// This is a separate cache from _injectProperties because it holds DelayInjectAttribute
         /// members, while the key is only the type.
         /// </summary>
-        private Dictionary<Type, MemberInfo[]> _lateInjectProperties;
+        private Dictionary<Type, MemberInfo[]> _delayInjectProperties;
         /// <summary>
         /// Keyed by contract type but filled from the provider's concrete type.
         /// </summary>
@@ -76,7 +76,7 @@ namespace SYBEVAN.DependencyInjection.Containers
             _providers = new Dictionary<Type, IProvider>();
             _instances = new Dictionary<Type, object>();
             _injectProperties = new Dictionary<Type, MemberInfo[]>();
-            _lateInjectProperties = new Dictionary<Type, MemberInfo[]>();
+            _delayInjectProperties = new Dictionary<Type, MemberInfo[]>();
             _conditionals = new Dictionary<Type, IInternalBindCondition>();
             _cachedConstructors = new Dictionary<Type, ConstructorInfo[]>();
             _nonLazyCreation = new List<IProvider>();
@@ -120,9 +120,9 @@ namespace SYBEVAN.DependencyInjection.Containers
                 _injectProperties.Clear();
             }
 
-            if (_lateInjectProperties != null && _lateInjectProperties.Count > 0)
+            if (_delayInjectProperties != null && _delayInjectProperties.Count > 0)
             {
-                _lateInjectProperties.Clear();
+                _delayInjectProperties.Clear();
             }
 
             if (_instances != null && _instances.Count > 0)
@@ -146,8 +146,7 @@ namespace SYBEVAN.DependencyInjection.Containers
                 // Disposed in the order the objects were injected; null entries are skipped.
                 for (int i = 0; i < _disposables.Count; i++)
                 {
-                    IDisposable temp = _disposables[i];
-                    temp?.Dispose();
+                    _disposables[i]?.Dispose();
                 }
 
                 _disposables.Clear();
@@ -171,7 +170,7 @@ namespace SYBEVAN.DependencyInjection.Containers
             _parentContainer = null;
             _providers = null;
             _instances = null;
-            _lateInjectProperties = null;
+            _delayInjectProperties = null;
             _conditionals = null;
             _cachedConstructors = null;
             _nonLazyCreation = null;
@@ -254,13 +253,13 @@ namespace SYBEVAN.DependencyInjection.Containers
 
             // Build is a special Get. It returns back on an error if the instance doesn't exist.
             // Get will just return a null value. Build can be stricter on ensuring that the instance does exist.
-            TContractor temp = Get(t) as TContractor;
-            if (temp == null)
+            TContractor instance = Get(t) as TContractor;
+            if (instance == null)
             {
                 throw new NullReferenceException($"Instance failed to be built! Must be register! Type: {t}");
             }
 
-            return temp;
+            return instance;
         }
 
         /// <summary>
@@ -520,7 +519,7 @@ namespace SYBEVAN.DependencyInjection.Containers
             {
                 // To ensure we don't try again, we attempt the search first. 
                 // If we found properties, we will then attempt the Initialiable
-                if (FindProperties(instance, injectableType, typeof(DelayInjectAttribute), _lateInjectProperties) &&
+                if (FindProperties(instance, injectableType, typeof(DelayInjectAttribute), _delayInjectProperties) &&
                     instance is IDelayedInitialize initialize)
                 {
                     initialize.DelayedInitialize();
@@ -585,7 +584,7 @@ namespace SYBEVAN.DependencyInjection.Containers
         /// the property untouched and return false.
         /// </summary>
         private bool InjectProperty<TContractor>(TContractor instance, PropertyInfo propertyInfo, Type contractType,
-            Type injectionAtribute)
+            Type injectionAttribute)
         {
             bool isInjected = false;
 
@@ -606,7 +605,7 @@ namespace SYBEVAN.DependencyInjection.Containers
                 else
                 {
                     // Only the Inject will have this exception. DelayInject and LateInject won't need to throw null exceptions.
-                    if (injectionAtribute == typeof(InjectAttribute))
+                    if (injectionAttribute == typeof(InjectAttribute))
                     {
                         throw new NullReferenceException(
                             $"Injecting property that is null! PropertyType: {propertyInfo.PropertyType} ContractType: {contractType}");
@@ -633,7 +632,7 @@ namespace SYBEVAN.DependencyInjection.Containers
                 Type contractType = instance.GetType();
 
                 // Where we make semi assumptions on the instance. Being this search is based on when our system injects instances.
-                Type injectionTyoe = typeof(InjectAttribute);
+                Type injectionType = typeof(InjectAttribute);
                 
                 // Gets all properties to see if it needs to be injected based on attribute
                 MemberInfo[] injectProperties = null;
@@ -645,7 +644,7 @@ namespace SYBEVAN.DependencyInjection.Containers
                     {
                         injectProperties = contractType.FindMembers(MemberTypes.Property,
                             BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.SetProperty,
-                            DelegateToSearchCriteria, injectionTyoe);
+                            DelegateToSearchCriteria, injectionType);
                         _injectProperties[contractType] = injectProperties;
                     }
 
@@ -654,7 +653,7 @@ namespace SYBEVAN.DependencyInjection.Containers
                         // Where we assign properties based on the key value
                         for (int i = 0; i < injectProperties.Length; i++)
                         {
-                            InjectProperty(instance, injectProperties[i] as PropertyInfo, contractType, injectionTyoe);
+                            InjectProperty(instance, injectProperties[i] as PropertyInfo, contractType, injectionType);
                         }
                     }
                 }
